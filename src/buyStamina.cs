@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This component is empty, so attaching it adds no behaviour.
+/// </summary>
+public class buyStamina : MonoBehaviour {
+}
