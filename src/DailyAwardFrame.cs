@@ -8,7 +8,7 @@ using UnityEngine.Networking;
 /// A seven-day check-in panel. Progress is kept in PlayerPrefs as the next day index and the last
 /// claim date.
 /// </summary>
-public class DailyAwardFrame : SingletonMonoBehavior<DailyAwardFrame>
+public class DailyAwardFrame : SingletonMonoBehaviour<DailyAwardFrame>
 {
     public Action<string> rewardDoneCallBack;
     public GameObject dayAwardPanel;

@@ -825,6 +825,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         IceController.Instance.anim.Play("IceVic", -1, 0f);
         FireController.Instance.anim.SetBool("isVic", true);
         IceController.Instance.anim.SetBool("isVic", true);
+        pVic();
     }
 
     void CallBackRewardVideo(bool success)
