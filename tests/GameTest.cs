@@ -30,6 +30,12 @@ public abstract class GameTest : IDisposable
         Console.SetOut(console);
     }
 
+    /// <summary>How many times the log holds the text.</summary>
+    protected int Count(string text)
+    {
+        return Log.ToString().Split(text).Length - 1;
+    }
+
     /// <summary>Loads a scene as the start does and runs its first frame.</summary>
     protected static void Load(string scene)
     {

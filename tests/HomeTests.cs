@@ -9,8 +9,6 @@ public class HomeTests : GameTest
 {
     private static buttonStartGame Home => Find<buttonStartGame>();
 
-    private int Count(string text) => Log.ToString().Split(text).Length - 1;
-
     // C claimed, O open, G grey
     private static string Days() => string.Concat(Enumerable.Range(0, 7).Select(i =>
     {

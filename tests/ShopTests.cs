@@ -19,8 +19,6 @@ public class ShopTests : GameTest
 
     private static SDKManager Sdk => SDKManager.GetInstance();
 
-    private int Count(string text) => Log.ToString().Split(text).Length - 1;
-
     private static string Label(string name) => Obj(name).GetComponent<Text>().text;
 
     [Fact]
