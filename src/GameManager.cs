@@ -566,6 +566,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
             Debug.Log("点击了跳过关卡界面的关闭按钮");
             SDKManager.GetInstance().ShowV3InterAD();
         }
+        UIManager.Instance.ShowPreviousPage();
     }
 
     public void btnReplay()

@@ -136,14 +136,16 @@ public class LevelTests : GameTest
         Gm.OnPenSkipPanel();
         Assert.Equal("SkipPage", Page);
         Assert.Equal("消耗金币: 200", Label("SkipPriceText"));
+        Sdk.channel = "OPPO";
+        Gm.OnCloseSkipPanel();
+        Assert.Equal("GamePlay", Page);
+        Assert.Contains("Ad request 3, 10838 on OPPO: no ad network, no ad shown", Log.ToString());
+        Gm.OnPenSkipPanel();
         GameConfig.Gold = 200;
         Gm.btnSkipLevel();
         Assert.Equal(0f, GameConfig.Gold);
         Frames(11);
         Assert.Equal("VicPage", Page);
-        Sdk.channel = "OPPO";
-        Gm.OnCloseSkipPanel();
-        Assert.Contains("Ad request 3, 10838 on OPPO: no ad network, no ad shown", Log.ToString());
     }
 
     [Fact]
