@@ -130,6 +130,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
         counths = 0;
         wined = false;
+        GameConfig.HasPetF = GameConfig.HasPetI = false;
         Pfire = GameObject.FindWithTag("Player");
         Pwater = GameObject.FindWithTag("PlayerIce");
         isCalWin = false;

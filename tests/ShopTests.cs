@@ -49,6 +49,10 @@ public class ShopTests : GameTest
         Shop.ActiveSelectPetF(true);
         Shop.ActiveSelectPetI(true);
         Assert.True(Obj("SelectPetF") && Obj("SelectPetI"));
+        Load("Forest2");
+        Shop.OnPressUseF();
+        Shop.OnPressUserPetI();
+        Assert.Equal(0, PetF + PetI);
     }
 
     [Fact]
