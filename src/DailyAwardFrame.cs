@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;using System;
 using DG.Tweening;using UnityEngine.Purchasing;
 using UnityEngine.Networking;
+using System.Globalization;
 
 
 /// <summary>
@@ -33,7 +34,7 @@ public class DailyAwardFrame : SingletonMonoBehaviour<DailyAwardFrame>
         today = DateTime.Now;
         // With no saved date the default is DateTime.MinValue, which never matches today, so the
         // first ever open is claimable.
-        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay", DateTime.MinValue.ToString()));
+        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     //签到弹窗的显示
@@ -42,8 +43,9 @@ public class DailyAwardFrame : SingletonMonoBehaviour<DailyAwardFrame>
         int currentDay = PlayerPrefs.GetInt("currentDay", 0);
 
         Debug.Log("应该进行第：" + currentDay + ":天的签到了");
+        today = DateTime.Now;
         //上次签到时间
-        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay", DateTime.MinValue.ToString()));
+        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 
         //判断当天是否签到过
         if (!IsOneDay(dayGetAwardTimesDay, today))
@@ -105,7 +107,7 @@ public class DailyAwardFrame : SingletonMonoBehaviour<DailyAwardFrame>
                 if (i == currentDay)
                 {
                     //先从字段里面确认上次签到时间判断是不是同一天登录
-                    dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay", DateTime.MinValue.ToString()));
+                    dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
                     if (!IsOneDay(dayGetAwardTimesDay, today))
                     {
                         dayAwardButtons[i].transform.GetChild(0).GetComponent<Image>().color = Color.white;
@@ -199,7 +201,8 @@ public class DailyAwardFrame : SingletonMonoBehaviour<DailyAwardFrame>
                 TextData.GetInstance().UpdateData();
                 break;
         }
-        PlayerPrefs.SetString("dayGetAwardTimesDay", today.ToString());
+        PlayerPrefs.SetString("dayGetAwardTimesDay", today.ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.Save();
     }
 
     public void ShowReward(Action<string> doneCallBack)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using GameTool;
@@ -47,14 +48,13 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
             StartCoroutine(ShowFirstGameUI());
             PlayerPrefs.SetInt("FirstGame",1);
         }
-        // today is captured once. Every later same-day check and claim stamp uses this value, not
-        // the current clock.
+        // today is taken again each time the check-in panel opens, and claims stamp that value.
         today = DateTime.Now;
 
         // A missing key yields DateTime.MinValue, which never matches today, so a new player can
-        // claim. The string is written by ToString and read by Parse, so both must use the same
-        // culture.
-        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay",DateTime.MinValue.ToString()));
+        // claim. The string is written and read in the invariant culture, so a change of device
+        // language or region doesn't break it.
+        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay",DateTime.MinValue.ToString(CultureInfo.InvariantCulture)),CultureInfo.InvariantCulture);
         Mkey.MapController.topPassedLevel=GameConfig.GetlevelUnlock();
 
         if (SingletonMonoBehaviour<API>.Instance.ApiInfor.snowFall) {
@@ -204,7 +204,8 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
 
         // Claims write currentDay + 1, so after the reward at index 5 this reads 6.
         int currentDay = PlayerPrefs.GetInt("currentDay",0);//玩家进入签到界面时记录第几天
-        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay",DateTime.MinValue.ToString()));
+        today = DateTime.Now;
+        dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay",DateTime.MinValue.ToString(CultureInfo.InvariantCulture)),CultureInfo.InvariantCulture);
         if (IsOneDay(dayGetAwardTimesDay,today)) {
             doubleAwardButton.SetActive(false);
 
@@ -245,7 +246,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
             // at currentDay is enabled only if no claim was made today.
             for (int i = 0; i < dayAwardButtons.Length; i++) {
                 if (i == currentDay) {
-                    dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay",DateTime.MinValue.ToString()));
+                    dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay",DateTime.MinValue.ToString(CultureInfo.InvariantCulture)),CultureInfo.InvariantCulture);
                     if (!IsOneDay(dayGetAwardTimesDay,today)) {
                         dayAwardButtons[i].transform.GetChild(0).GetComponent<Image>().color = Color.white;
                         dayAwardButtons[i].transform.GetChild(1).GetComponent<Image>().color = Color.white;
@@ -473,9 +474,9 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
                 TextData.GetInstance().UpdateData();
                 break;
         }
-        // The stamp uses the captured today, so a claim made after midnight without reloading
-        // still records the earlier date.
-        PlayerPrefs.SetString("dayGetAwardTimesDay",today.ToString());
+        // The stamp uses today as the panel last took it, the day the claimed slot was shown for.
+        PlayerPrefs.SetString("dayGetAwardTimesDay",today.ToString(CultureInfo.InvariantCulture));
+        PlayerPrefs.Save();
     }
     /// <summary>
     /// 点击双倍按钮视频广告
@@ -553,7 +554,8 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
                 TextData.GetInstance().UpdateData();
                 break;
         }
-        PlayerPrefs.SetString("dayGetAwardTimesDay",today.ToString()); //记录最后一次领取的时间
+        PlayerPrefs.SetString("dayGetAwardTimesDay",today.ToString(CultureInfo.InvariantCulture)); //记录最后一次领取的时间
+        PlayerPrefs.Save();
 
     }
 

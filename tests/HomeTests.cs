@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +22,7 @@ public class HomeTests : GameTest
 
     private static void Yesterday(int day)
     {
-        PlayerPrefs.SetString("dayGetAwardTimesDay", DateTime.Now.AddDays(-1).ToString());
+        PlayerPrefs.SetString("dayGetAwardTimesDay", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("currentDay", day);
     }
 
@@ -67,7 +68,7 @@ public class HomeTests : GameTest
         Home.GetAward(0);
         Assert.Equal(50f, Gold);
         Assert.Equal("CGGGGGG", Days());
-        Assert.Equal(Home.today.ToString(), PlayerPrefs.GetString("dayGetAwardTimesDay"));
+        Assert.Equal(Home.today.ToString(CultureInfo.InvariantCulture), PlayerPrefs.GetString("dayGetAwardTimesDay"));
         Yesterday(1);
         Home.ShowDayAward();
         Assert.Equal("COGGGGG", Days());
@@ -167,12 +168,18 @@ public class HomeTests : GameTest
     [InlineData(true)]
     public void CheckIn_DaysFollowTheSevenDayCycle(bool frame)
     {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Load("Home");
         Show(frame);
         Assert.Equal("OGGGGGG", Days());
         Claim(frame, 0);
+        // The claim date still reads after the device's region changes.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Load("Home");
         Show(frame);
         Assert.Equal("CGGGGGG", Days());
+        CultureInfo.CurrentCulture = culture;
         Yesterday(1);
         Show(frame);
         Assert.Equal("COGGGGG", Days());
