@@ -50,7 +50,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             // the pet shop page instead.
             GameConfig.HasPetF = true;
             GameConfig.PetF -= 1;
-            EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+            this.PostEvent(EventID.UpdateCoin);
         }
         else
         {
@@ -75,7 +75,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
         {
             GameConfig.HasPetI = true;
             GameConfig.PetI -= 1;
-            EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+            this.PostEvent(EventID.UpdateCoin);
         }
         else
         {
@@ -87,7 +87,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
         // Full lives end the purchase before any coins are checked or spent.
         if (livesManager.HasMaxLives)
         {
-            ToastMgr.Instance.Show("哇，你的体力已经全部满了", null);
+            ToastMgr.Instance.Show("哇，你的体力已经全部满了");
             return;
         }
 
@@ -99,12 +99,12 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             // the UpdateCoin event then refreshes the listeners.
             livesManager.GiveLives(1);
             GameConfig.Gold -= GameConfig.StaminaPrice;
-            ToastMgr.Instance.Show("成功! + 1 体力", null);
-            EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+            ToastMgr.Instance.Show("成功! + 1 体力");
+            this.PostEvent(EventID.UpdateCoin);
         }
         else
         {
-            ToastMgr.Instance.Show("金币不足", null);
+            ToastMgr.Instance.Show("金币不足");
         }
     }
 
@@ -116,12 +116,12 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
         {
             GameConfig.PetF += 1;
             GameConfig.Gold -= GameConfig.PricePet;
-            ToastMgr.Instance.Show("成功获得一个火精灵", null);
-            EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+            ToastMgr.Instance.Show("成功获得一个火精灵");
+            this.PostEvent(EventID.UpdateCoin);
         }
         else
         {
-             ToastMgr.Instance.Show("金币不足", null);
+             ToastMgr.Instance.Show("金币不足");
         }
     }
 
@@ -134,7 +134,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得火精灵");
             if (SDKManager.GetInstance().FreeFireTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -149,7 +149,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得火精灵");
             if (SDKManager.GetInstance().FreeFireTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -165,7 +165,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得火精灵");
             if (SDKManager.GetInstance().FreeFireTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -180,7 +180,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得火精灵");
             if (SDKManager.GetInstance().FreeFireTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -198,7 +198,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得火精灵");
             if (SDKManager.GetInstance().FreeFireTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -223,7 +223,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
     {
         GameConfig.PetF += 1;
         Debug.Log("获得火精灵");
-        EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+        this.PostEvent(EventID.UpdateCoin);
     }
 
     public void BuyPetI()
@@ -233,12 +233,12 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
         {
             GameConfig.PetI += 1;
             GameConfig.Gold -= GameConfig.PricePet;
-            ToastMgr.Instance.Show("成功获得一个冰精灵", null);
-            EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+            ToastMgr.Instance.Show("成功获得一个冰精灵");
+            this.PostEvent(EventID.UpdateCoin);
         }
         else
         {
-            ToastMgr.Instance.Show("金币不足", null);
+            ToastMgr.Instance.Show("金币不足");
         }
     }
 
@@ -251,7 +251,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得冰精灵");
             if (SDKManager.GetInstance().FreeIceTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -264,7 +264,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得冰精灵");
             if (SDKManager.GetInstance().FreeIceTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -279,7 +279,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得冰精灵");
             if (SDKManager.GetInstance().FreeIceTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -294,7 +294,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得冰精灵");
             if (SDKManager.GetInstance().FreeIceTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -312,7 +312,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费获得冰精灵");
             if (SDKManager.GetInstance().FreeIceTimes == 3)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -335,7 +335,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
     public void GetPetIADAward()
     {
         GameConfig.PetI += 1;
-        EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+        this.PostEvent(EventID.UpdateCoin);
     }
     /// <summary>
     /// The index argument is not read. Every caller gets the same 40-coin video reward, capped at
@@ -349,7 +349,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             // The cap is an equality test, so the count is expected to stop exactly at 20.
             if (SDKManager.GetInstance().FreeCoinTimes == 20)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -362,7 +362,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费40金币");
             if (SDKManager.GetInstance().FreeCoinTimes == 20)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -375,7 +375,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费40金币");
             if (SDKManager.GetInstance().FreeCoinTimes == 20)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -388,7 +388,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费40金币");
             if (SDKManager.GetInstance().FreeCoinTimes == 20)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -405,7 +405,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
             Debug.Log("免费40金币");
             if (SDKManager.GetInstance().FreeCoinTimes == 20)
             {
-                ToastMgr.Instance.Show("今天免费获取次数已达上限", null);
+                ToastMgr.Instance.Show("今天免费获取次数已达上限");
             }
             else
             {
@@ -447,12 +447,12 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
                 GameConfig.PetF += 10;
                 // Saving right after the deduction keeps coins and pets consistent on disk.
                 PlayerPrefs.Save();
-                ToastMgr.Instance.Show("成功!", null);
+                ToastMgr.Instance.Show("成功!");
                 TextData.GetInstance().UpdateData();
             }
             else
             {
-                ToastMgr.Instance.Show("金币不足", null);
+                ToastMgr.Instance.Show("金币不足");
             }
         }
         // This is a separate if rather than an else. It is harmless because index cannot be both 0
@@ -465,19 +465,19 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
                 GameConfig.PetI += 20;
                 GameConfig.PetF += 20;
                 PlayerPrefs.Save();
-                ToastMgr.Instance.Show("成功!", null);
+                ToastMgr.Instance.Show("成功!");
                 TextData.GetInstance().UpdateData();
             }
             else
             {
-                ToastMgr.Instance.Show("金币不足", null);
+                ToastMgr.Instance.Show("金币不足");
             }
         }
         
     }
     public void OnBuyRemoveAd()
     {
-        SingletonMonoBehaviour<IAPMgr>.Instance.BuyProductID(GameConfig.IAPREMOVEAD);
+        IAPMgr.Instance.BuyProductID(GameConfig.IAPREMOVEAD);
     }
 
     /// <summary>
@@ -487,7 +487,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
     {
         if (livesManager.HasMaxLives)
         {
-            ToastMgr.Instance.Show("哇，你的体力已经全部满了", null);
+            ToastMgr.Instance.Show("哇，你的体力已经全部满了");
             return;
         }
         if (SDKManager.GetInstance().channel == "MI")//小米
@@ -539,7 +539,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
     public void OnGetStamina()
     {
         livesManager.GiveLives(1);
-        EventDispatcherExtension.PostEvent(this, EventID.UpdateCoin);
+        this.PostEvent(EventID.UpdateCoin);
     }
 
     public void OnPressClose()
@@ -646,7 +646,7 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
 
     public void ResTore()
     {
-        SingletonMonoBehaviour<IAPMgr>.Instance.RestorePurchases();
+        IAPMgr.Instance.RestorePurchases();
     }
 
     /// <summary>
@@ -655,9 +655,9 @@ public class ShopInGame : SingletonMonoBehaviour<ShopInGame>
     /// </summary>
     public void ExitShop()
     {
-        Debug.Log(SingletonMonoBehaviour<IceController>.Instance.Die);
-        Debug.Log(SingletonMonoBehaviour<FireController>.Instance.Die);
-        if (!SingletonMonoBehaviour<IceController>.Instance.Die && !SingletonMonoBehaviour<FireController>.Instance.Die)
+        Debug.Log(IceController.Instance.Die);
+        Debug.Log(FireController.Instance.Die);
+        if (!IceController.Instance.Die && !FireController.Instance.Die)
         {
             UIManager.Instance.ShowDefaultPage();
         }

@@ -24,7 +24,7 @@ public class ShopPanel : MonoBehaviour
         UpdateData();
         // The listener calls UpdateData again on every coin change, in addition to the initial
         // call just above.
-        EventDispatcherExtension.RegisterListener(this, EventID.UpdateCoin, (sender, param) =>
+        this.RegisterListener(EventID.UpdateCoin, (sender, param) =>
         {
             UpdateData();
         });
@@ -32,7 +32,7 @@ public class ShopPanel : MonoBehaviour
 
     void Destroy()
     {
-        EventDispatcherExtension.RemoveListener(this, EventID.UpdateCoin, (sender, param) =>
+        this.RemoveListener(EventID.UpdateCoin, (sender, param) =>
         {
             UpdateData();
         });
@@ -43,7 +43,7 @@ public class ShopPanel : MonoBehaviour
 
         // With no product list, every label shows the free-get text, and each field is
         // null-checked because some panels omit labels.
-        if (SingletonMonoBehaviour<IAPMgr>.Instance.GetProducts()== null)
+        if (IAPMgr.Instance.GetProducts()== null)
         {
             if (packIPrice != null)
             {
@@ -79,7 +79,7 @@ public class ShopPanel : MonoBehaviour
         {
             // Labels are matched by product ID using ordinal comparison. Unmatched products are
             // ignored, and a label whose product is missing keeps its previous text.
-            foreach (var product in SingletonMonoBehaviour<IAPMgr>.Instance.GetProducts())
+            foreach (var product in IAPMgr.Instance.GetProducts())
             {
                 if (string.Equals(product.definition.id, GameConfig.IAPACK[0], System.StringComparison.Ordinal))
                 {

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,25 +15,21 @@ public class ToastMgr : SingletonMonoBehaviour<ToastMgr>
         text.gameObject.SetActive(false);
     }
 
-    public void Show(string message, Action onDone = null)
+    public void Show(string message)
     {
         shown++;
         text.text = message;
         text.gameObject.SetActive(true);
         Debug.Log("Toast: " + message);
-        StartCoroutine(Hide(shown, onDone));
+        StartCoroutine(Hide(shown));
     }
 
-    private IEnumerator Hide(int number, Action onDone)
+    private IEnumerator Hide(int number)
     {
         yield return new WaitForSecondsRealtime(2f);
         if (number == shown)
         {
             text.gameObject.SetActive(false);
-        }
-        if (onDone != null)
-        {
-            onDone();
         }
     }
 }

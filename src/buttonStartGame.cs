@@ -57,7 +57,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
         dayGetAwardTimesDay = DateTime.Parse(PlayerPrefs.GetString("dayGetAwardTimesDay",DateTime.MinValue.ToString(CultureInfo.InvariantCulture)),CultureInfo.InvariantCulture);
         Mkey.MapController.topPassedLevel=GameConfig.GetlevelUnlock();
 
-        if (SingletonMonoBehaviour<API>.Instance.ApiInfor.snowFall) {
+        if (API.Instance.ApiInfor.snowFall) {
             snow.SetActive(true);
         } else {
             snow.SetActive(false);
@@ -96,7 +96,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
     /// </summary>
     public void btnPlay () {
         #region 播放交互音效
-        SingletonMonoBehaviour<AudioManager>.Instance.Shot("Click");
+        AudioManager.Instance.Shot("Click");
         #endregion
     }
 
@@ -104,7 +104,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
     /// 不用了谢谢按钮
     /// </summary>
     public void noThank () {
-        SingletonMonoBehaviour<AudioManager>.Instance.Shot("Click");
+        AudioManager.Instance.Shot("Click");
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
     ///退出商店按钮。
     /// </summary>
     public void btnBack () {
-        SingletonMonoBehaviour<AudioManager>.Instance.Shot("Click");
+        AudioManager.Instance.Shot("Click");
     }
     /// <summary>
     /// 返回主页面
@@ -153,7 +153,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
     /// 点击商店按钮
     /// </summary>
     public void Shop () {
-        SingletonMonoBehaviour<AudioManager>.Instance.Shot("Click");
+        AudioManager.Instance.Shot("Click");
 
         #region 在此编辑2204开启的逻辑，请勿调整位置
 
@@ -292,7 +292,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
     /// 关闭签到界面
     /// </summary>
     public void HideDayAward () {
-        SingletonMonoBehaviour<AudioManager>.Instance.Shot("Click");
+        AudioManager.Instance.Shot("Click");
         #region 在此编辑2204开启的逻辑，请勿调整位置
 
         if (SDKManager.GetInstance().channel == "MI") {
@@ -336,7 +336,7 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
         }
         #endregion
 
-        ToastMgr.Instance.Show("敬请期待", null);
+        ToastMgr.Instance.Show("敬请期待");
     }
 
     /// <summary>
@@ -386,14 +386,14 @@ public class buttonStartGame : SingletonMonoBehaviour<buttonStartGame> {
     /// 退出游戏
     /// </summary>
     public void quitGame () {
-        SingletonMonoBehaviour<AudioManager>.Instance.Shot("Click");
+        AudioManager.Instance.Shot("Click");
         Application.Quit();
     }
     /// <summary>
     /// 判断是否要退出游戏的提示框按x的事件
     /// </summary>
     public void Xquitgame () {
-        SingletonMonoBehaviour<AudioManager>.Instance.Shot("Click");
+        AudioManager.Instance.Shot("Click");
         UIManager.Instance.ShowPreviousPage();
     }
 
