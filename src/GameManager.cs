@@ -169,11 +169,11 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
             swap = false;
             if (fire)
             {
-                Instantiate(EffectStar, new Vector3(Pfire.transform.position.x, Pfire.transform.position.y, Pfire.transform.position.z), Pfire.transform.rotation);
+                Instantiate(EffectStar, Pfire.transform.position, Pfire.transform.rotation);
             }
             else
             {
-                Instantiate(EffectStar, new Vector3(Pwater.transform.position.x, Pwater.transform.position.y, Pwater.transform.position.z), Pwater.transform.rotation);
+                Instantiate(EffectStar, Pwater.transform.position, Pwater.transform.rotation);
             }
             
             proCamera2D.CameraTargets.Clear();
@@ -260,19 +260,14 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
                 SDKManager.GetInstance().ShowV3InterAD();
             }
 
-            bool hasFire = FireController.Instance.Die;
-            if (hasFire)
+            if (FireController.Instance.Die)
             {
-                var girl = Pfire.GetComponent<FireController>();
-                girl.hoisinh();
+                Pfire.GetComponent<FireController>().hoisinh();
             }
 
-            bool hasIce = IceController.Instance.Die;
-
-            if (hasIce)
+            if (IceController.Instance.Die)
             {
-                var boy = Pwater.GetComponent<IceController>();
-                boy.hoisinh();
+                Pwater.GetComponent<IceController>().hoisinh();
             }
 
             GameConfig.Gold -= levelInfoData.coinRevive;
@@ -330,27 +325,21 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     
     public void YesHoiSinhAds()
     {
-        bool hasFire = FireController.Instance.Die;
-        if (hasFire)
+        if (FireController.Instance.Die)
         {
-            var girl = Pfire.GetComponent<FireController>();
-            girl.hoisinh();
+            Pfire.GetComponent<FireController>().hoisinh();
         }
 
-        bool hasIce = IceController.Instance.Die;
-
-        if (hasIce)
+        if (IceController.Instance.Die)
         {
-            var boy = Pwater.GetComponent<IceController>();
-            boy.hoisinh();
+            Pwater.GetComponent<IceController>().hoisinh();
         }
         this.PostEvent(EventID.UpdateCoin);
     }
 
     public void die()
     {
-        int c = PlayerPrefs.GetInt("PlayerDies");
-        PlayerPrefs.SetInt("PlayerDies", c + 1);
+        PlayerPrefs.SetInt("PlayerDies", PlayerPrefs.GetInt("PlayerDies") + 1);
         PlayerPrefs.Save();
         Time.timeScale = 0;
         UIManager.Instance.ShowPage("RevivePage");
@@ -789,7 +778,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         {
             this.PostEvent(EventID.UpdateCoin);
             Debug.Log(GameConfig.CurrentScene);
-            GameConfig.CurrentScene = GetSceneIndex(GameConfig.CurrentLevel + 1);
+            GameConfig.CurrentScene = GetSceneName(GameConfig.CurrentLevel + 1);
             GameConfig.CurrentLevel++;
             GameConfig.CurrentLevelID = GameConfig.CurrentLevel + 1;
             
@@ -803,7 +792,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         }
     }
 
-    static string GetSceneIndex(int level)
+    static string GetSceneName(int level)
     {
         return level <= 30 ? "Forest" + level : level <= 50 ? "Frozen" + (level - 30) : level <= 70 ? "Desert" + (level - 50) : "Home";
     }
@@ -834,20 +823,15 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     {
         if (success)
         {
-            bool hasFire = FireController.Instance.Die;
-            if (hasFire)
+            if (FireController.Instance.Die)
             {
-                var girl = Pfire.GetComponent<FireController>();
-                girl.hoisinh();
+                Pfire.GetComponent<FireController>().hoisinh();
             }
 
 
-            bool hasIce = IceController.Instance.Die;
-
-            if (hasIce)
+            if (IceController.Instance.Die)
             {
-                var boy = Pwater.GetComponent<IceController>();
-                boy.hoisinh();
+                Pwater.GetComponent<IceController>().hoisinh();
             }
 
 
@@ -885,7 +869,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     public void FindStar()
     {
         starCollect++;
-        starPercent = (float) starCollect / (float) starCount;
+        starPercent = (float) starCollect / starCount;
         starSlider.value = starPercent;
         if (0.3333 <= starPercent && starPercent < 0.6666)
         {
