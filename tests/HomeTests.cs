@@ -37,7 +37,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H1_FirstLaunchOpensCheckInAfterOneSecond()
+    public void FirstLaunchOpensCheckInAfterOneSecond()
     {
         Environment.SetEnvironmentVariable("SNOWFALL", null);
         PlayerPrefs.SetInt("LevelUnlock", 7);
@@ -59,7 +59,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H2_CheckInPaysMarksAndCloses()
+    public void CheckInPaysMarksAndCloses()
     {
         Load("Home");
         Home.ShowDayAward();
@@ -81,7 +81,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H3_CheckInFramePaysAndHidesDoubleAfterClaim()
+    public void CheckInFramePaysAndHidesDoubleAfterClaim()
     {
         Load("Home");
         DailyAwardFrame frame = Find<DailyAwardFrame>();
@@ -100,7 +100,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H4_HomeNavigationShowsPages()
+    public void HomeNavigationShowsPages()
     {
         Load("Home");
         Home.Shop();
@@ -126,7 +126,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H5_MoreGamesToastsComingSoon()
+    public void MoreGamesToastsComingSoon()
     {
         Load("Home");
         Home.OnMoreGameButton();
@@ -134,7 +134,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H6_QuitEndsTheGame()
+    public void QuitEndsTheGame()
     {
         Load("Home");
         int quits = 0;
@@ -150,7 +150,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void H7_ButtonsOnlySoundOrLog()
+    public void ButtonsOnlySoundOrLog()
     {
         Load("Home");
         Home.btnPlay();

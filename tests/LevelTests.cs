@@ -36,7 +36,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L1_StartFollowsFireHidesKeysShowsLevel()
+    public void StartFollowsFireHidesKeysShowsLevel()
     {
         GameConfig.CurrentLevel = 7;
         Load("Forest7");
@@ -51,7 +51,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L2_HoldingSwapControlsIce()
+    public void HoldingSwapControlsIce()
     {
         Load("Forest1");
         Swap.OnPointerDown(null);
@@ -63,7 +63,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L3_BothAtTheirDoorsWinsOnVicPage()
+    public void BothAtTheirDoorsWinsOnVicPage()
     {
         Load("Forest1");
         Stars(3, 3);
@@ -94,7 +94,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L4_DeathThenReviveForGoldOrVideoOrGiveUp()
+    public void DeathThenReviveForGoldOrVideoOrGiveUp()
     {
         Load("Forest1");
         Touch("Fire", "Spider");
@@ -118,7 +118,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L5_PauseStopsTimeResumeReturns()
+    public void PauseStopsTimeResumeReturns()
     {
         Load("Forest1");
         Gm.btnPause();
@@ -130,7 +130,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L6_SkipPanelPaysPriceAndWins()
+    public void SkipPanelPaysPriceAndWins()
     {
         Load("Forest1");
         Gm.OnPenSkipPanel();
@@ -149,7 +149,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L7_NextReplayAndHomeLeaveTheLevel()
+    public void NextReplayAndHomeLeaveTheLevel()
     {
         Load("Forest1");
         Gm.btnNext();
@@ -170,7 +170,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L8_DoubleRewardGoldFreeAndRating()
+    public void DoubleRewardGoldFreeAndRating()
     {
         Load("Forest1");
         Gm.DoubleReward();
@@ -189,7 +189,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L9_StarsFillSliderKeysShowAnchorsPlace()
+    public void StarsFillSliderKeysShowAnchorsPlace()
     {
         Load("Forest1");
         Stars(3, 1);
@@ -208,7 +208,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L10_SpiderPatrolsSnowBallRollsAndBreaks()
+    public void SpiderPatrolsSnowBallRollsAndBreaks()
     {
         Load("Forest1");
         Frames(19);
@@ -224,7 +224,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void L11_OutOfLivesPopupClosesOrGoesShopping()
+    public void OutOfLivesPopupClosesOrGoesShopping()
     {
         Load("Forest1");
         buystaminaxx popup = Find<buystaminaxx>();

@@ -22,7 +22,7 @@ public class ShopTests : GameTest
     private static string Label(string name) => Obj(name).GetComponent<Text>().text;
 
     [Fact]
-    public void S1_PetsBoughtGivenAndUsed()
+    public void PetsBoughtGivenAndUsed()
     {
         Load("Home");
         Gold = 201;
@@ -56,7 +56,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void S2_LivesBoughtGivenAndUnlimited()
+    public void LivesBoughtGivenAndUnlimited()
     {
         Load("Home");
         LivesManager lives = Find<LivesManager>();
@@ -74,7 +74,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void S3_GoldAndPacks()
+    public void GoldAndPacks()
     {
         Load("Home");
         Gold = 1790;
@@ -91,7 +91,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void S4_StoreUnreachableAndPricesFree()
+    public void StoreUnreachableAndPricesFree()
     {
         Load("Home");
         Shop.OnBuyRemoveAd();
@@ -103,7 +103,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void S5_ShopNavigation()
+    public void ShopNavigation()
     {
         Load("Home");
         Home.Shop();
